@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class Butterfly : MonoBehaviour
+{
+	public bool getIsInScene ()
+	{
+		return gameObject.activeSelf;
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class InputPage : MonoBehaviour
+{
+	void Start ()
+	{
+		gameObject.SetActive (false);
+	}
+}

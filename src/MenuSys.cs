@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class MenuSys : MonoBehaviour
+{
+	private int currentPage = 1;
+
+	public int getCurrentPage ()
+	{
+		return currentPage;
+	}
+}
