@@ -66,11 +66,11 @@ public class GameTests
 	[InlineData ("ENDINGPROCESS=2", "TimeReset")]
 	public void DirectStoryEndsByProgress (string progress, string page)
 	{
-		string output = Play ("call Events DirectToScenario;call Events StartDisplayLinesDirectly 1;wait 1;click;wait 1;click", "FIRSTPLAY=1", progress);
+		string output = Play ("call MainBtns SetActive false;call Events DirectToScenario;call Events StartDisplayLinesDirectly 1;wait 1;click;wait 1;click", "FIRSTPLAY=1", progress);
 		Assert.False (Example.Find ("PopoutClose").activeSelf || Shown ("Events") || Shown ("Girl") || Shown ("Mons"));
 		Assert.True (Shown (page) && Shown ("MainBtns") && Shown ("Conversation"));
 		Assert.Equal (progress == "FIRSTPLAY=0", Clickable ("MenuBtn0"));
-		Assert.Equal (progress == "ENDINGPROCESS=2", !output.Contains ("BGM00"));
+		Assert.Equal (progress == "ENDINGPROCESS=2", !output.Contains ("BGM00") && output.Split ("BGM02").Length == 2);
 	}
 
 	[Fact]
