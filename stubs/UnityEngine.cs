@@ -15,8 +15,9 @@ namespace UnityEngine
 	{
 		public string name;
 
-		public static T FindObjectOfType <T> () where T : Object =>
-			GameObject.All.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType <T> ().FirstOrDefault ();
+		internal static IEnumerable <Component> active => GameObject.All.Where (g => g.activeInHierarchy).SelectMany (g => g.components);
+
+		public static T FindObjectOfType <T> () where T : Object => active.OfType <T> ().FirstOrDefault ();
 	}
 
 	public class GameObject : Object
@@ -97,7 +98,7 @@ namespace UnityEngine
 
 		public static void Load ()
 		{
-			List <MonoBehaviour> scripts = GameObject.All.Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType <MonoBehaviour> ().ToList ();
+			List <MonoBehaviour> scripts = Object.active.OfType <MonoBehaviour> ().ToList ();
 			scripts.ForEach (s => s.Message ("Awake"));
 			scripts.ForEach (s => s.Message ("Start"));
 		}
