@@ -103,7 +103,7 @@ public class SettingsPage : MonoBehaviour
 		case 5:
 			AboutBtn ();
 			AM.PlaySE ("Btn_Next");
-			break;
+			return;
 		case 6:// close system
 			if (OnAboutPage)
 				StartCoroutine (BackAndClose ());
