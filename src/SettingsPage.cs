@@ -33,9 +33,9 @@ public class SettingsPage : MonoBehaviour
 		UIC = FindObjectOfType <UIController>();
 		AM = FindObjectOfType <AudioManager>();
 		iapBtn = BtnsBC2D [4].GetComponent <SettingBtn>();
-		enableBGM = PlayerPrefs.GetInt ("MUTEBGM") == 0 ? true : false;
+		enableBGM = PlayerPrefs.GetInt ("MUTEBGM") == 0;
 		AM.BGM.mute = !enableBGM;
-		enableSE = PlayerPrefs.GetInt ("MUTESE") == 0 ? true : false;
+		enableSE = PlayerPrefs.GetInt ("MUTESE") == 0;
 		AM.SE.mute = !enableSE;
 	}
 
